@@ -301,7 +301,7 @@ public class ControllRectSnap : MonoBehaviour {
                     states[1].fillAmount -= (1 / waitTime) * Time.deltaTime;
                 }
 
-                if(states[2].fillAmount <= Powers[index])
+                if(states[2].fillAmount <= 0.5f)
                 {
                     states[2].fillAmount += (1 / waitTime) * Time.deltaTime;
                 }
@@ -380,10 +380,13 @@ public class ControllRectSnap : MonoBehaviour {
                 break;
             case 5:
 
-                // Only rises here, so bar 0 stays at or above Powers[5] if it was higher before.
                 if (states[0].fillAmount <= Powers[index])
                 {
                     states[0].fillAmount += (1 / waitTime) * Time.deltaTime;
+                }
+                if (states[0].fillAmount >= Powers[index])
+                {
+                    states[0].fillAmount -= (1 / waitTime) * Time.deltaTime;
                 }
 
                 if(states[1].fillAmount <= 0.95f)

@@ -102,4 +102,18 @@ public class GameTests
         Run("unlock", "2", "play", "select", "continue", "wait", "7", "tap");
         Assert.Equal("level2", Scene);
     }
+
+    [Fact]
+    public void StatBarsSettleOnTheShownCharactersValues()
+    {
+        ControllRectSnap snap = Run("play", "drag", "-600", "drag", "-1500");
+        Assert.InRange(snap.states[0].fillAmount, 0.26f, 0.3f);
+
+        Program.Act("drag", -600);
+        float fromAbove = snap.states[2].fillAmount;
+        Program.Act("drag", -1200);
+        Program.Act("drag", -600);
+        Assert.InRange(fromAbove, 0.46f, 0.5f);
+        Assert.InRange(snap.states[2].fillAmount, 0.46f, 0.5f);
+    }
 }
