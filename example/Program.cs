@@ -8,13 +8,13 @@ using UnityEngine.UI;
 
 public static class Program
 {
-    public static Exit menu;
     public static ControllRectSnap snap;
-    public static Image dragArea;
-    public static currentClick[] characters;
     public static scene_selection[] levels;
-    public static Button select, continueButton, prompt;
     public static bool quit;
+    static Exit menu;
+    static Image dragArea;
+    static currentClick[] characters;
+    static Button select, continueButton, prompt;
     static readonly string[] takesNumber = { "drag", "click", "level", "wait", "unlock" };
 
     static Program()

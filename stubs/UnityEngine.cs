@@ -241,7 +241,6 @@ namespace UnityEngine
         internal string sceneName;
         public bool allowSceneActivation = true;
         public float progress { get; internal set; }
-        public bool isDone { get; internal set; }
     }
 }
 
@@ -275,7 +274,7 @@ namespace UnityEngine.SceneManagement
             return pending = new AsyncOperation { sceneName = name };
         }
 
-        // Loading climbs a tenth a frame and holds at 0.9 until activation is allowed.
+        // Loading climbs a tenth a frame and holds at 0.9 until activation is allowed, then activates the scene.
         internal static void Step()
         {
             AsyncOperation load = pending;
@@ -287,7 +286,6 @@ namespace UnityEngine.SceneManagement
             {
                 LoadScene(load.sceneName);
                 load.progress = 1;
-                load.isDone = true;
             }
         }
     }
