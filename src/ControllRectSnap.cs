@@ -69,8 +69,7 @@ public class ControllRectSnap : MonoBehaviour {
         ConsoliAds.Instance.LoadRewarded(1);
         ConsoliAds.Instance.LoadRewarded(2);
         click = false;
-        int buttonLength = buttons.Length;
-        distace = new float[buttonLength];
+        distace = new float[buttons.Length];
         // Spacing is taken from the first two buttons, so buttons must be evenly spaced along x
         // and there must be at least two of them, or this index throws.
         bttnDistance = (int)Mathf.Abs (buttons [1].GetComponent<RectTransform> ().anchoredPosition.x - buttons [0].GetComponent<RectTransform> ().anchoredPosition.x);
