@@ -16,7 +16,7 @@ public class ControllRectSnap : MonoBehaviour {
 
     public Button[] buttons;
     [HideInInspector]
-    private float[] distace;
+    private float[] distances;
     [HideInInspector]
     private bool dragging = false;
     [HideInInspector]
@@ -69,7 +69,7 @@ public class ControllRectSnap : MonoBehaviour {
         ConsoliAds.Instance.LoadRewarded(1);
         ConsoliAds.Instance.LoadRewarded(2);
         click = false;
-        distace = new float[buttons.Length];
+        distances = new float[buttons.Length];
         // Spacing is taken from the first two buttons, so buttons must be evenly spaced along x
         // and there must be at least two of them, or this index throws.
         bttnDistance = (int)Mathf.Abs (buttons [1].GetComponent<RectTransform> ().anchoredPosition.x - buttons [0].GetComponent<RectTransform> ().anchoredPosition.x);
@@ -101,18 +101,18 @@ public class ControllRectSnap : MonoBehaviour {
         // must scale the same way for the nearest button to match the snap point.
         for (int i = 0; i < buttons.Length; i++)
         {
-            distace[i] = Mathf.Abs(center.transform.position.x - buttons[i].transform.position.x);
+            distances[i] = Mathf.Abs(center.transform.position.x - buttons[i].transform.position.x);
         }
 
         // If two buttons are exactly equidistant, the loop below treats both as nearest and the
         // later index wins minButtonNum.
-        float minDistance = Mathf.Min(distace);
+        float minDistance = Mathf.Min(distances);
 
 
 
         for (int a = 0; a < buttons.Length; a++)
         {
-            if (minDistance == distace[a])
+            if (minDistance == distances[a])
             {
 
                 minButtonNum = a;
